@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Dorvitec.Report.Define.Tests
 {
-    // J1 and J2 share the static locale state and tn_locale.xml in the base directory, so they stay
-    // in this one class, whose tests xunit runs one at a time.
+    // These tests share the static locale state and tn_locale.xml in the base directory, so they
+    // stay in this one class, whose tests xunit runs one at a time.
     public class LocaleTests
     {
         private static readonly string LocaleFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tn_locale.xml");
